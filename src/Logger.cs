@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Logger
+{
+	public static void Log (object message)
+	{
+		Debug.Log (message);
+	}
+}
