@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Quit dialog driven by buttons wired in the scene. The language codes are "EN", "FN" and "CH",
-/// unlike PopQuit's "FT".
+/// Quit dialog driven by buttons wired in the scene. The language codes are "EN", "FT" and "CH", as
+/// in PopQuit.
 /// </summary>
 public class PopQuitNew : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class PopQuitNew : MonoBehaviour
 						EN.SetActive (true);
 						CH.SetActive (false);
 						FN.SetActive (false);
-				} else if (language == "FN") {
+				} else if (language == "FT") {
 						FN.SetActive (true);
 						EN.SetActive (false);
 						CH.SetActive (false);

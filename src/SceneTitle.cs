@@ -70,6 +70,7 @@ public class SceneTitle : MonoBehaviour
         btn3.onClick.Add(new EventDelegate(this.onClick3));
         btn4.onClick.Add(new EventDelegate(this.onClick4));
         ThumbUp.onClick.Add(new EventDelegate(this.onClickThumbUp));
+        Facebook.onClick.Add(new EventDelegate(this.onClickFacebook));
         Leaderboard.onClick.Add(new EventDelegate(this.onClickLeaderboard));
         Achievement.onClick.Add(new EventDelegate(this.onClickAchievement));
         AudioOpenBtn.onClick.Add(new EventDelegate(this.onClickAudioOpen));
