@@ -127,6 +127,11 @@ public class GemGame : MonoBehaviour
 	{
 		mouseEvent ();
 
+		// Android's back button opens the quit dialog, unless a popup is open.
+		if (Input.GetKeyDown (KeyCode.Escape) && !GameData.onPopup) {
+			popQuit.GetComponent<PopQuit> ().onActive ();
+		}
+
 		if (test_gameover == true) {
 			onGameOver();
 			test_gameover = false;

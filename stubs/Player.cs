@@ -1,5 +1,6 @@
 // Stand-in for the Unity player's loop, with the small API that the host needs and Unity does not have: run a
-// frame, register a scene's builder, set the next frame's input, keep a prefab out of the loop, clear all.
+// frame, register a scene's builder, set the next frame's input, keep a prefab out of the loop, clear all
+// (PlayerPrefs aside, which outlive the app as on a device).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,7 +49,7 @@ namespace UnityEngine
         {
             foreach (var g in objects.Where(g => g.transform.parent == null).ToList()) Kill(g);
             objects.Clear(); behaviours.Clear(); doomed.Clear(); routines.Clear(); messages.Clear(); scenes.Clear();
-            PlayerPrefs.DeleteAll(); GameCenterManager.Best.Clear(); Log.Clear(); Sounds.Clear();
+            GameCenterManager.Best.Clear(); Log.Clear(); Sounds.Clear();
             time = 0; frame = 0; nextLevel = null; Quit = false; touch = false; key = KeyCode.None;
             Application.loadedLevelName = null;
         }
