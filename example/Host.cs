@@ -30,7 +30,7 @@ public static class Host
                 Player.Touch(new Vector3((int.Parse(arg) + 0.5f) * TileData.TILE_WIDTH, 0));
                 break;
             case "click":
-                var target = Player.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + arg));
+                var target = Find(arg);
                 if (target) target.SendMessage("OnClick");
                 else Debug.Log("no active object " + arg);
                 break;
@@ -85,6 +85,10 @@ public static class Host
         Player.Log.Clear();
         return text.ToString();
     }
+
+    /// <summary>The active object of that name, or at the end of that slash path.</summary>
+    public static GameObject Find(string path) =>
+        Player.Objects.FirstOrDefault(g => g.activeInHierarchy && ("/" + Path(g)).EndsWith("/" + path));
 
     static string Path(GameObject g) => g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name;
 
