@@ -198,7 +198,7 @@ namespace UnityEngine
             foreach (var pair in map.Where(p => p.Key is Component))
                 for (var t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if ((f.Attributes & FieldAttributes.NotSerialized) == 0) f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
+                        if (!f.IsDefined(typeof(NonSerializedAttribute))) f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
             Wake(copy);
             return copy;
         }
