@@ -43,6 +43,7 @@ public class GameOverTests : Play
 
         GameOver("click btn_more");
         GameOver("click btn_more");
+        Assert.Equal(3, Logged("com.yumi.android.sdk.ads.publish.iAdAgent.showVideo(UnityPlayerActivity)"));
         Assert.False(Shown("PopGameOver"));
         GemGame.instance.test_gameover = true;
         Do("wait 0");
