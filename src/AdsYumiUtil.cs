@@ -78,8 +78,10 @@ public class AdsYumiUtil : MonoBehaviour
 	private void receiverVideoStatus(string msg)
     {
         Debug.Log("receiverVideoStatus:" + msg);
-        if (OnVedioSuccess != null) {
-            OnVedioSuccess();
+        if (msg == "0") {
+            if (OnVedioSuccess != null) {
+                OnVedioSuccess();
+            }
         }
     }
 

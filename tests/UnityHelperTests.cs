@@ -19,6 +19,10 @@ public class UnityHelperTests : Play
         Assert.Equal(1, hard);
         Assert.Equal(0, other);
         Assert.False(UnityHelper.PlayADIsScoreDouble);
+
+        // A video that failed or was skipped grants nothing.
+        UnityHelper.Instance.SendMessage("receiverVideoStatus", "1");
+        Assert.Equal(1, hard);
     }
 }
 
