@@ -206,7 +206,7 @@ public class GemGame : MonoBehaviour
 
 
 		UnityHelper.Unity_PopAD();
-        int best_score = PlayerPrefs.GetInt("best_easy");
+        int best_score = PlayerPrefs.GetInt(GameData.getStrBest());
         UnityHelper.Unity_GooglePlayLeaderboardsCommit("leaderboard_leaderboard|" + best_score);
 
 	}
@@ -223,6 +223,7 @@ public class GemGame : MonoBehaviour
 		GameData.pause = false;
 
 		isContinue = false;
+		resurContinueNum = 0;
 		removeSaveGame ();
 		map.reset ();
 		tileList.reset ();

@@ -49,6 +49,14 @@ public class GameOverTests : Play
         Do("wait 0");
         Assert.False(Shown("PopContinue"));
         Assert.True(Shown("PopGameOver"));
+
+        // A retry has its own three continues.
+        Do("click btn_retry", "click PopVideoAD/btn_resume");
+        GameOver("click btn_more");
+        GameOver("click btn_more");
+        GameOver("click btn_more");
+        Assert.Equal(6, Logged("com.yumi.android.sdk.ads.publish.iAdAgent.showVideo(UnityPlayerActivity)"));
+        Assert.False(Shown("PopGameOver"));
     }
 
     [Fact]
@@ -90,12 +98,14 @@ public class GameOverTests : Play
         Assert.True(Shown("lock3"));
 
         PlayerPrefs.SetInt("unlock_extra", 7999);
+        PlayerPrefs.SetInt("best_hard", 7);
         Launch();
         Start("btn2", "1");
         Do("tap 0");
         GameOver();
         Assert.Equal(2, PlayerPrefs.GetInt("unlock"));
         Assert.True(Shown("txt_new_extra"));
+        Assert.Equal(1, Logged("UnityPlayerActivity.Unity_GooglePlayLeaderboardsCommit(leaderboard_leaderboard|7)"));
 
         PlayerPrefs.DeleteAll();
         Launch();
