@@ -34,14 +34,14 @@ public class PopComment : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Runs as the iTween oncomplete of the scale-in. Each activation adds the handlers again,
-		/// so a prompt shown twice gets them twice.
+		/// Runs as the iTween oncomplete of the scale-in. Set replaces the handlers of an earlier
+		/// activation, so a prompt shown twice still has one each.
 		/// </summary>
 		private void init ()
 		{
-				btn_commentOK.onClick.Add (new EventDelegate (this.onClickCommentOk));
-				btn_commentLater.onClick.Add (new EventDelegate (this.onClickCommentLater));
-				btn_commentNO.onClick.Add (new EventDelegate (this.onClickCommentNo));
+				EventDelegate.Set (btn_commentOK.onClick, new EventDelegate (this.onClickCommentOk));
+				EventDelegate.Set (btn_commentLater.onClick, new EventDelegate (this.onClickCommentLater));
+				EventDelegate.Set (btn_commentNO.onClick, new EventDelegate (this.onClickCommentNo));
 		}
 
 		void onClickCommentOk ()

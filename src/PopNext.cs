@@ -51,8 +51,8 @@ public class PopNext : MonoBehaviour
 	
 	void init ()
 	{
-		// Wired after the scale-in tween, so each activation adds another handler.
-		btn_resume.onClick.Add (new EventDelegate (this.onClickResume));
+		// Wired after the scale-in tween; Set replaces the handler of an earlier activation.
+		EventDelegate.Set (btn_resume.onClick, new EventDelegate (this.onClickResume));
 	}
 	
 	void onClickResume ()

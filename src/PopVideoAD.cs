@@ -44,12 +44,12 @@ public class PopVideoAD : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Runs as the scale-in oncomplete; each activation adds the handlers again.
+		/// Runs as the scale-in oncomplete; Set replaces the handlers of an earlier activation.
 		/// </summary>
 		private void init ()
 		{
-				btn_resume.onClick.Add (new EventDelegate (this.onClickResume));
-				btn_platAD.onClick.Add (new EventDelegate (this.onClickPlayAD));
+				EventDelegate.Set (btn_resume.onClick, new EventDelegate (this.onClickResume));
+				EventDelegate.Set (btn_platAD.onClick, new EventDelegate (this.onClickPlayAD));
 
 		}
 		void onClickPlayAD ()

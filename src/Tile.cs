@@ -89,7 +89,7 @@ public class Tile : MonoBehaviour
         fxSprite.alpha = 1;
         fx.SetActive(true);
 		TweenAlpha ta = TweenAlpha.Begin(fx, 0.1f, 0);
-		ta.onFinished.Add(new EventDelegate(this, "onFinished"));
+		EventDelegate.Set(ta.onFinished, new EventDelegate(this, "onFinished"));
     }
     void onFinished()
     {

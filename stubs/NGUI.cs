@@ -51,6 +51,9 @@ public class EventDelegate
     public EventDelegate(Callback call) { callback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
+    // Replaces whatever the list held with the one delegate.
+    public static void Set(List<EventDelegate> list, EventDelegate del) { list.Clear(); list.Add(del); }
+
     public static void Execute(List<EventDelegate> list)
     {
         for (int i = 0; i < list.Count; i++)

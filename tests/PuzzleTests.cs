@@ -133,6 +133,8 @@ public class PuzzleTests : Play
         Assert.Equal("2", Text("tf_score"));
         Assert.Equal(2, PlayerPrefs.GetInt("best_easy"));
         Assert.Equal(2, PlayerPrefs.GetInt("unlock_hard"));
+        Do("click btn_pause", "click btn_restart", "click PopVideoAD/btn_platAD");
+        Assert.Equal(2, Logged("com.yumi.android.sdk.ads.publish.iAdAgent.showVideo(UnityPlayerActivity)"));
 
         PlayerPrefs.SetInt("unlock", 2);
         Launch();
