@@ -16,9 +16,10 @@ public class AtlasManage : MonoBehaviour
 		switch (GameData.languageType)
 		{
 
-            // ChineseJ keeps the starting atlas and only records the language preference.
+            // ChineseJ puts back the starting atlas and records the language preference.
             case LanguageType.ChineseJ:
                 PlayerPrefs.SetString("ExitlanguageType", "CH");
+                transform.GetComponent<UISprite>().atlas = atlas;
                 break;
 		case LanguageType.ChineseF:
                 PlayerPrefs.SetString("ExitlanguageType", "FT");

@@ -168,6 +168,13 @@ public class TitleTests : Play
             Do("key Escape");
             Assert.Equal(code, new[] { "EN", "CH", "FT" }.Single(c => Shown("PopQuit/" + c)));
         }
+
+        // Back to Simplified Chinese, the logo takes its starting atlas again.
+        CultureInfo.CurrentUICulture = new CultureInfo("zh-TW");
+        Launch();
+        GameData.languageType = LanguageType.ChineseJ;
+        Host.Find("logo").GetComponent<AtlasManage>().UpdateAtlas();
+        Assert.Equal("title", Host.Find("logo").GetComponent<UISprite>().atlas.name);
     }
 
     [Fact]
