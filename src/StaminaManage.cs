@@ -21,7 +21,7 @@ public class StaminaManage : MonoBehaviour
 		}
 		else
 		{
-			stamina += num;
+			stamina -= num;
 		}
 
 	}
