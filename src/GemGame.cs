@@ -194,7 +194,7 @@ public class GemGame : MonoBehaviour
 		}
 
 		// Highest tile reached, capped at 25: max_type 12 gives 13.
-		int abc = Math.Min((int)GameData.max_type + 1,25);
+		int abc = Math.Min((int)GameData.max_type + 1,GameData.COUNT_BLOCK);
 
 		GameData.onPopup = true;
 		tileList.gameObject.SetActive (false);
@@ -346,7 +346,7 @@ public class GemGame : MonoBehaviour
 		Logger.Log("onNext");
 		// abc is the highest tile value, capped at 25; each listed value unlocks its achievement
 		// when onNext is called at that value.
-		int abc = Math.Min((int)GameData.max_type + 1,25);
+		int abc = Math.Min((int)GameData.max_type + 1,GameData.COUNT_BLOCK);
 		if (abc == 11) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make11");
 		} else if (abc == 13) {

@@ -55,7 +55,7 @@ public class PopGameOver : MonoBehaviour
 		gameObject.SetActive (true);
 		// Next block after the highest reached, capped at 25; with max_type 24 or more it shows
 		// "block25".
-		int type = Math.Min ((int)GameData.max_type + 1, 25);
+		int type = Math.Min ((int)GameData.max_type + 1, GameData.COUNT_BLOCK);
 		block.spriteName = "block" + type;
 		
 		UnlockManager.update ();

@@ -21,7 +21,7 @@ public class PopLockExtreme : MonoBehaviour
 		void CurrenLockProg ()
 		{
 				int curScore = PlayerPrefs.GetInt ("unlock_extra");
-				int max = 8000;
+				int max = GameData.TOTAL_UNLOCK_EXTRA;
 				tf_score.text = curScore + "/" + max;
 				// Progress fraction, e.g. 2000 / 8000 gives a bar at 0.25.
 				bar.value = (float)curScore / (float)max;
@@ -63,7 +63,7 @@ public class PopLockExtreme : MonoBehaviour
 				CurrenLockProg ();
 				ShowIsVideoBtn (true);
 				int Score = PlayerPrefs.GetInt ("unlock_extra");
-				int max = 8000;
+				int max = GameData.TOTAL_UNLOCK_EXTRA;
 				// At 8000 the popup closes and the title scene resets its mode buttons.
 				if (Score >= max) {
 						remove ();

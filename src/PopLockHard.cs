@@ -22,7 +22,7 @@ public class PopLockHard : MonoBehaviour
 		void CurrenLockProg ()
 		{
 				int curScore = PlayerPrefs.GetInt ("unlock_hard");
-				int max = 5000;
+				int max = GameData.TOTAL_UNLOCK_HARD;
 				tf_score.text = curScore + "/" + max;
 				// Progress fraction, e.g. 1500 / 5000 gives a bar at 0.3.
 				bar.value = (float)curScore / (float)max;
@@ -50,7 +50,7 @@ public class PopLockHard : MonoBehaviour
 				CurrenLockProg ();
 				ShowIsVideoBtn (true);
 				int Score = PlayerPrefs.GetInt ("unlock_hard");
-				int max = 5000;
+				int max = GameData.TOTAL_UNLOCK_HARD;
 				// At 5000 the popup closes and the title scene resets its mode buttons.
 				if (Score >= max) {
 						remove ();

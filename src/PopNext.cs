@@ -21,7 +21,7 @@ public class PopNext : MonoBehaviour
 		gameObject.SetActive (true);
 
 		// Next block after the highest reached, capped at 25.
-		int type = Math.Min ((int)GameData.max_type + 1, 25);
+		int type = Math.Min ((int)GameData.max_type + 1, GameData.COUNT_BLOCK);
 		block.spriteName = "block" + type;
 		
 		UnlockManager.update ();

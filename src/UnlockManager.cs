@@ -32,7 +32,7 @@ public class UnlockManager : MonoBehaviour
 			// 1 to 2, so no mode is skipped.
 			if(GameData.mode == "MODE_EASY" && unlock == 0){
 				unlock_current = PlayerPrefs.GetInt("unlock_hard");
-				unlock_limit = 5000;
+				unlock_limit = GameData.TOTAL_UNLOCK_HARD;
 
                 // The step is granted when max_type reaches 10 or the stored counter reaches the
                 // limit: 5000 for hard and 8000 for extra.
@@ -45,7 +45,7 @@ public class UnlockManager : MonoBehaviour
 			}
 			if(GameData.mode == "MODE_HARD" && unlock == 1){
 				unlock_current = PlayerPrefs.GetInt("unlock_extra");
-				unlock_limit = 8000;
+				unlock_limit = GameData.TOTAL_UNLOCK_EXTRA;
 
                 if (GameData.max_type + 1 >= 11 || unlock_current >= unlock_limit)
                 {
