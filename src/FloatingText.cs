@@ -5,10 +5,6 @@ using System.Collections.Generic;
 public class FloatingText : MonoBehaviour
 {
 
-    public FloatingText()
-    {
-    }
-
     public void init(int score, TileData tileData)
     {
         UILabel label = this.GetComponent<UILabel>();

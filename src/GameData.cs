@@ -1,14 +1,10 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Static state shared by all scenes. mode selects the merge threshold and which PlayerPrefs keys
 /// are used for best score and unlock.
 /// </summary>
 public class GameData : MonoBehaviour {
-	static Dictionary<string, int> lookupA = null;
-	static Dictionary<string, int> lookupB = null;
-	static Dictionary<string, int> lookupC = null;
 	public static string mode = MODE_EASY;
 	public static LanguageType languageType;
 	public static bool pause;

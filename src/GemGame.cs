@@ -177,24 +177,17 @@ public class GemGame : MonoBehaviour
 
 	public void GameOverEndClickBtn()
 	{
-		string mode = string.Empty;
 		switch (GameData.mode) {
 		case "MODE_EASY":
-			mode = "easy";
-			GameCenterManager.ReportScore((long)GameData.score, 0);
+			GameCenterManager.ReportScore(GameData.score, 0);
 			break;
 		case "MODE_HARD":
-			mode = "hard";
-			GameCenterManager.ReportScore((long)GameData.score, 1);
+			GameCenterManager.ReportScore(GameData.score, 1);
 			break;
 		case "MODE_EXTRA":
-			mode = "extreme";
-			GameCenterManager.ReportScore((long)GameData.score, 2);
+			GameCenterManager.ReportScore(GameData.score, 2);
 			break;
 		}
-
-		// Highest tile reached, capped at 25: max_type 12 gives 13.
-		int abc = Math.Min((int)GameData.max_type + 1,GameData.COUNT_BLOCK);
 
 		GameData.onPopup = true;
 		tileList.gameObject.SetActive (false);
@@ -372,22 +365,6 @@ public class GemGame : MonoBehaviour
 					_index = abc;
 				}
 				popNext.GetComponent<PopNext>().onActive();
-			}
-		}
-		if(abc>=3)
-		{
-			string mode=string.Empty;
-			switch (GameData.mode)
-			{
-			case "MODE_EASY":
-				mode="easy";
-				break;
-			case "MODE_HARD":
-				mode="hard";
-				break;
-			case "MODE_EXTRA":
-				mode="extreme";
-				break;
 			}
 		}
 		updateAds(abc);
@@ -634,7 +611,7 @@ public class GemGame : MonoBehaviour
 		
 		if (PlayerPrefs.HasKey ("save_continue"))
 		{
-			isContinue=PlayerPrefs.GetInt("save_continue")==1?true:false;
+			isContinue=PlayerPrefs.GetInt("save_continue")==1;
 		}
 	}
 

@@ -33,7 +33,7 @@ public class Hold : MonoBehaviour {
     {
         if (GameData.onPopup || GameData.pause || !enable) return;
         // Read the current type before any change so it can be stored after the swap.
-        int temp = (int)tileList.getType();
+        int temp = tileList.getType();
         // On first use the current gem is discarded and a new one drawn; later uses swap the held
         // type in.
         if (value == -1)

@@ -24,7 +24,7 @@ public class PopLockExtreme : MonoBehaviour
 				int max = GameData.TOTAL_UNLOCK_EXTRA;
 				tf_score.text = curScore + "/" + max;
 				// Progress fraction, e.g. 2000 / 8000 gives a bar at 0.25.
-				bar.value = (float)curScore / (float)max;
+				bar.value = (float)curScore / max;
 		}
 
 		void onClickOk ()

@@ -25,7 +25,7 @@ public class PopLockHard : MonoBehaviour
 				int max = GameData.TOTAL_UNLOCK_HARD;
 				tf_score.text = curScore + "/" + max;
 				// Progress fraction, e.g. 1500 / 5000 gives a bar at 0.3.
-				bar.value = (float)curScore / (float)max;
+				bar.value = (float)curScore / max;
 		}
 		
 		void OnEnable ()

@@ -41,8 +41,6 @@ public class PopParticle : MonoBehaviour
 		sprite.spriteName = "particle_" + type;
 		
 		sprite.depth = 10;
-		
-		Particle particle = _gameObject.GetComponent<Particle> ();
 	}
 	
 }

@@ -54,8 +54,7 @@ public class Tile : MonoBehaviour
         // Type 0 uses sprite "block1". The number is capped at 25, so every type from 24 up shows
         // "block25".
         int a = Math.Min((int)data.Type + 1, GameData.COUNT_BLOCK);
-        string str1 = "block";
-        sprite.spriteName = str1 + a;
+        sprite.spriteName = "block" + a;
 
         sprite.depth = 1;
     }

@@ -148,7 +148,7 @@ public class TileList : MonoBehaviour {
 			}
 			// Slot 0 sits at 0 and the others at i × 80 + 30, giving 110, 190 and 270, which
 			// leaves a gap after the current tile.
-			double x = (i == 0 ? (float)0 : i * 80 + 30);
+			double x = (i == 0 ? 0 : i * 80 + 30);
 			iTween.MoveTo(obj, iTween.Hash(
 				"x", x,
 				"islocal", true,

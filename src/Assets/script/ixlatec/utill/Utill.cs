@@ -14,7 +14,7 @@ public class EasyTimer
 		timer.Elapsed += (source, e) => method();
 		timer.Enabled = true;
 		timer.Start();
-		return timer as IDisposable;
+		return timer;
 	}
 
 	public static IDisposable SetTimeout(Action method, int delayInMilliseconds)
@@ -26,7 +26,7 @@ public class EasyTimer
         timer.AutoReset = false;
         timer.Enabled = true;
         timer.Start();
-        return timer as IDisposable;
+        return timer;
 	}
 }
 
