@@ -337,41 +337,41 @@ public class GemGame : MonoBehaviour
 	public void onNext ()
 	{
 		Logger.Log("onNext");
-		// abc is the highest tile value, capped at 25; each listed value unlocks its achievement
+		// maxBlock is the highest tile value, capped at 25; each listed value unlocks its achievement
 		// when onNext is called at that value.
-		int abc = Math.Min((int)GameData.max_type + 1,GameData.COUNT_BLOCK);
-		if (abc == 11) {
+		int maxBlock = Math.Min((int)GameData.max_type + 1,GameData.COUNT_BLOCK);
+		if (maxBlock == 11) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make11");
-		} else if (abc == 13) {
+		} else if (maxBlock == 13) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make13");
-		} else if (abc == 15) {
+		} else if (maxBlock == 15) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make15");
-		} else if (abc == 18) {
+		} else if (maxBlock == 18) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make18");
-		} else if (abc == 20) {
+		} else if (maxBlock == 20) {
 			UnityHelper.Unity_GooglePlayUnLockAchievement("achievement_make20");
 		}
 
 		// Once a starting user reaches 5 the is_start_user flag is stored; other users see the
 		// next popup from 5 on, and reaching 11 enables ShowPopComment.
 		if(GameData.isStartUser()){
-			if(abc>=5){
+			if(maxBlock>=5){
 			   PlayerPrefs.SetInt("is_start_user",1);
 			}
 		}else{
-			Logger.Log("合到多少数字了："+abc);
-			if(abc>=5){
-				if(abc>=11){
-					_index = abc;
+			Logger.Log("合到多少数字了："+maxBlock);
+			if(maxBlock>=5){
+				if(maxBlock>=11){
+					_index = maxBlock;
 				}
 				popNext.GetComponent<PopNext>().onActive();
 			}
 		}
-		updateAds(abc);
-		GameObject tf = (GameObject)Instantiate (popParticle);
-		tf.transform.parent = popGameOver.transform.parent;
-		tf.transform.localPosition = new Vector3 (0, 0, 0);
-		tf.transform.localScale = new Vector2 (1, 1);
+		updateAds(maxBlock);
+		GameObject particle = (GameObject)Instantiate (popParticle);
+		particle.transform.parent = popGameOver.transform.parent;
+		particle.transform.localPosition = new Vector3 (0, 0, 0);
+		particle.transform.localScale = new Vector2 (1, 1);
 	}
 
 	public void updateAds(int index){

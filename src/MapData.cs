@@ -130,7 +130,7 @@ public class MapData : MonoBehaviour {
                 }
             }
         }
-        ar.Sort(CompareClass);
+        ar.Sort(CompareType);
 
         List<TileData> ar2 = new List<TileData>();
         for (int i = 0; i < 12 && i < ar.Count; i++)
@@ -165,7 +165,7 @@ public class MapData : MonoBehaviour {
 
     public int combo = 0;
 
-    static int CompareClass(TileData d1, TileData d2)
+    static int CompareType(TileData d1, TileData d2)
     {
         if (d1.Type > d2.Type)
             return 1;

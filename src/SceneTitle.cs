@@ -76,11 +76,11 @@ public class SceneTitle : MonoBehaviour
         AudioOpenBtn.onClick.Add(new EventDelegate(this.onClickAudioOpen));
 
         // デモ用ろっくパーティクルだす
-        var obj9 = Instantiate(popParticle) as GameObject;
+        var particle = Instantiate(popParticle) as GameObject;
         // The particle is placed beside popLockExtreme, at its parent's origin with unit scale.
-        obj9.transform.parent = popLockExtreme.transform.parent;
-        obj9.transform.localPosition = new Vector3(0, 0, 0);
-        obj9.transform.localScale = new Vector2(1, 1);
+        particle.transform.parent = popLockExtreme.transform.parent;
+        particle.transform.localPosition = new Vector3(0, 0, 0);
+        particle.transform.localScale = new Vector2(1, 1);
         StartCoroutine("showPush");
     }
 

@@ -118,7 +118,7 @@ public class Tile : MonoBehaviour
 		));
         // Destroy waits 0.2 s, the same length as the fly-in tweens, so the tile is removed once
         // it reaches mc.
-        StartCoroutine("onRemove2");
+        StartCoroutine("onRemoveLater");
 
 
 
@@ -131,7 +131,7 @@ public class Tile : MonoBehaviour
         Destroy(gameObject);
     }
     // onRemoveを遅延させる
-    IEnumerator onRemove2()
+    IEnumerator onRemoveLater()
     {
         yield return new WaitForSeconds(0.2f);
         Destroy(gameObject);
